@@ -34,6 +34,17 @@ namespace Battery_Saving
         }
 
         /// <summary>
+        /// Every arrival on this page, the first or a return from a settings page, reads the state
+        /// the buttons decide on and refreshes the list.
+        /// </summary>
+        protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            isWifiEnabled = DeviceNetworkInformation.IsWiFiEnabled;
+            isCellularDataEnabled = DeviceNetworkInformation.IsCellularDataEnabled;
+            Connection.updateState();
+        }
+
+        /// <summary>
         /// Selection opens the settings page of the tapped connection.
         /// </summary>
         private void listBox_connections_SelectionChanged(object sender, SelectionChangedEventArgs e)
