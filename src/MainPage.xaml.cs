@@ -42,6 +42,15 @@ namespace Battery_Saving
             isWifiEnabled = DeviceNetworkInformation.IsWiFiEnabled;
             isCellularDataEnabled = DeviceNetworkInformation.IsCellularDataEnabled;
             Connection.updateState();
+
+            // Each pin item is enabled while its tile is not pinned, and deleting while any is.
+            bool isOnTilePinned = FindTile(OnSecondaryTileUriSource) != null;
+            bool isOffTilePinned = FindTile(OffSecondaryTileUriSource) != null;
+            bool isSwitchTilePinned = FindTile(SwitchSecondaryTileUriSource) != null;
+            ((ApplicationBarMenuItem)ApplicationBar.MenuItems[0]).IsEnabled = !isOnTilePinned;
+            ((ApplicationBarMenuItem)ApplicationBar.MenuItems[1]).IsEnabled = !isOffTilePinned;
+            ((ApplicationBarMenuItem)ApplicationBar.MenuItems[2]).IsEnabled = !isSwitchTilePinned;
+            ((ApplicationBarMenuItem)ApplicationBar.MenuItems[3]).IsEnabled = isOnTilePinned | isOffTilePinned | isSwitchTilePinned;
         }
 
         /// <summary>

@@ -190,7 +190,7 @@ namespace WindowsPhone
             if (OnStartScreen)
                 return "[start screen]" + string.Concat(Tiles.Select((tile, i) =>
                     $"\n  tile {i + 1}: {tile.Data.Title}, {tile.Data.BackgroundImage}"
-                    + (File.Exists(Path.Combine(Folder, tile.Data.BackgroundImage.OriginalString)) ? "" : " (not in the app's output)")));
+                    + (File.Exists(Path.Combine(Folder, tile.Data.BackgroundImage.OriginalString)) ? " (in" : " (not in") + " the app's output)"));
             if (settingsPage == ConnectionSettingsType.WiFi)
                 return "[settings: WiFi] Wi-Fi " + (WiFi ? "on" : "off");
             if (settingsPage == ConnectionSettingsType.Cellular)
