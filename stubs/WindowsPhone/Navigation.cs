@@ -2,7 +2,6 @@
 // frame with its back stack, its pages and the service through which a page navigates.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Navigation;
 using WindowsPhone;
