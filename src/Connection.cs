@@ -67,7 +67,7 @@ namespace Battery_Saving
                 return _cellular;
             }
         }
-        public static Connection airphoneModeConnection
+        public static Connection airplaneModeConnection
         {
             get
             {

@@ -29,7 +29,7 @@ namespace Battery_Saving
             _connections.Add(Connection.cellularConnection);
             _connections.Add(Connection.wifiConnection);
             _connections.Add(Connection.bluetoothConnection);
-            _connections.Add(Connection.airphoneModeConnection);
+            _connections.Add(Connection.airplaneModeConnection);
             listBox_connections.ItemsSource = _connections;
         }
 
