@@ -9,41 +9,41 @@ namespace Battery_Saving
     /// </summary>
     public class Connection : INotifyPropertyChanged
     {
-        private static Connection _wifi = new Connection(0);
-        private static Connection _cellular = new Connection(2);
-        private static Connection _airplaneMode = new Connection(3);
-        private static Connection _bluetooth = new Connection(1);
+        private static Connection _wifi = new Connection(ConnectionSettingsType.WiFi);
+        private static Connection _cellular = new Connection(ConnectionSettingsType.Cellular);
+        private static Connection _airplaneMode = new Connection(ConnectionSettingsType.AirplaneMode);
+        private static Connection _bluetooth = new Connection(ConnectionSettingsType.Bluetooth);
 
         private string _connectionName;
         private bool? _connectionState;
         private ConnectionSettingsTask _connectionSettingsTask = new ConnectionSettingsTask();
 
         /// <summary>
-        /// Type codes: 0 is Wi-Fi, 1 is Bluetooth, 2 is mobile data and 3 is airplane mode. Any
-        /// other value leaves the name and state null.
+        /// The type picks the settings page, the name and the state. Any other value leaves the name
+        /// and state null.
         /// </summary>
-        private Connection(int type)
+        private Connection(ConnectionSettingsType type)
         {
             switch (type)
             {
-                case 0:
+                case ConnectionSettingsType.WiFi:
                     _connectionSettingsTask.ConnectionSettingsType = ConnectionSettingsType.WiFi;
                     _connectionName = "Wi-Fi";
                     _connectionState = DeviceNetworkInformation.IsWiFiEnabled;
                     break;
-                case 1:
+                case ConnectionSettingsType.Bluetooth:
                     _connectionSettingsTask.ConnectionSettingsType = ConnectionSettingsType.Bluetooth;
                     _connectionName = "蓝牙";
                     // The state of Bluetooth and airplane mode is not read, so null makes the list
                     // show no state text for them.
                     _connectionState = null;
                     break;
-                case 2:
+                case ConnectionSettingsType.Cellular:
                     _connectionSettingsTask.ConnectionSettingsType = ConnectionSettingsType.Cellular;
                     _connectionName = "手机网络";
                     _connectionState = DeviceNetworkInformation.IsCellularDataEnabled;
                     break;
-                case 3:
+                case ConnectionSettingsType.AirplaneMode:
                     _connectionSettingsTask.ConnectionSettingsType = ConnectionSettingsType.AirplaneMode;
                     _connectionName = "飞行模式";
                     _connectionState = null;
