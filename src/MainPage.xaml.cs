@@ -95,11 +95,8 @@ namespace Battery_Saving
 
         private Microsoft.Phone.Shell.ShellTile FindTile(String partOfUri)
         {
-            Microsoft.Phone.Shell.ShellTile tile =
-                Microsoft.Phone.Shell.ShellTile.ActiveTiles.FirstOrDefault(
-                    activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
-
-            return tile;
+            return Microsoft.Phone.Shell.ShellTile.ActiveTiles.FirstOrDefault(
+                activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
         }
 
         /// <summary>
@@ -133,8 +130,7 @@ namespace Battery_Saving
                 }
                 // The query string is what findTile later searches for, and tapping the tile opens
                 // on.xaml directly.
-                string tileUrl = "/on.xaml?" + OnSecondaryTileUriSource;
-                Microsoft.Phone.Shell.ShellTile.Create(new Uri(tileUrl, UriKind.Relative), data);
+                Microsoft.Phone.Shell.ShellTile.Create(new Uri("/on.xaml?" + OnSecondaryTileUriSource, UriKind.Relative), data);
             }
         }
 
@@ -163,8 +159,7 @@ namespace Battery_Saving
                     };
                 }
                 // Opens off.xaml from the tile.
-                string tileUrl = "/off.xaml?" + OffSecondaryTileUriSource;
-                Microsoft.Phone.Shell.ShellTile.Create(new Uri(tileUrl, UriKind.Relative), data);
+                Microsoft.Phone.Shell.ShellTile.Create(new Uri("/off.xaml?" + OffSecondaryTileUriSource, UriKind.Relative), data);
             }
         }
 
@@ -193,8 +188,7 @@ namespace Battery_Saving
                     };
                 }
                 // Opens switch.xaml from the tile.
-                string tileUrl = "/switch.xaml?" + SwitchSecondaryTileUriSource;
-                Microsoft.Phone.Shell.ShellTile.Create(new Uri(tileUrl, UriKind.Relative), data);
+                Microsoft.Phone.Shell.ShellTile.Create(new Uri("/switch.xaml?" + SwitchSecondaryTileUriSource, UriKind.Relative), data);
             }
         }
 

@@ -28,10 +28,8 @@ namespace Battery_Saving
         /// </summary>
         private static ShellTile findTile(String partOfUri)
         {
-            ShellTile tile =
-                ShellTile.ActiveTiles.FirstOrDefault(
-                    activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
-            return tile;
+            return ShellTile.ActiveTiles.FirstOrDefault(
+                activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
         }
 
         /// <summary>

@@ -73,11 +73,8 @@ namespace Battery_Saving
 
         private ShellTile FindTile(String partOfUri)
         {
-            ShellTile tile =
-                ShellTile.ActiveTiles.FirstOrDefault(
-                    activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
-
-            return tile;
+            return ShellTile.ActiveTiles.FirstOrDefault(
+                activeTile => activeTile.NavigationUri.ToString().Contains(partOfUri));
         }
     }
 }
