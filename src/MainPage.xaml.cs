@@ -25,12 +25,12 @@ namespace Battery_Saving
         {
             InitializeComponent();
             // The list order sets the display order: mobile data, Wi-Fi, Bluetooth, airplane mode.
-            ObservableCollection<Connection> _connections = new ObservableCollection<Connection>();
-            _connections.Add(Connection.cellularConnection);
-            _connections.Add(Connection.wifiConnection);
-            _connections.Add(Connection.bluetoothConnection);
-            _connections.Add(Connection.airplaneModeConnection);
-            listBox_connections.ItemsSource = _connections;
+            ObservableCollection<Connection> connections = new ObservableCollection<Connection>();
+            connections.Add(Connection.cellularConnection);
+            connections.Add(Connection.wifiConnection);
+            connections.Add(Connection.bluetoothConnection);
+            connections.Add(Connection.airplaneModeConnection);
+            listBox_connections.ItemsSource = connections;
         }
 
         /// <summary>
